@@ -27,7 +27,7 @@ public class SoundManager : MonoBehaviour
                 source.Play();
             }
 
-            if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu")
+            if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "Menu")
             {
                 source.clip = game_bg;
             }
