@@ -20,6 +20,7 @@ namespace UnityEngine
             objects.Clear();
             touching.Clear();
             frame = 0;
+            Time.time = 0;
             Input.axes.Clear();
             Input.buttonsDown.Clear();
             AudioSource.played.Clear();
