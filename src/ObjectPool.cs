@@ -47,9 +47,9 @@ public class ObjectPool
 		}
 
 		// A shrinking pool drops the idle copies it holds beyond its initial size.
-		while (shouldShrink && pooledObjects.Count > initialPoolSize && pooledObjects.Exists(o => !o.activeSelf))
+		GameObject idle;
+		while (shouldShrink && pooledObjects.Count > initialPoolSize && (idle = pooledObjects.Find(o => !o.activeSelf)) != null)
 		{
-			GameObject idle = pooledObjects.Find(o => !o.activeSelf);
 			pooledObjects.Remove(idle);
 			Object.Destroy(idle);
 		}
