@@ -56,8 +56,7 @@ public class Player : MonoBehaviour
 
     void Update()
     {
-        // Input is read only while unpaused and alive. velX/velY are not cleared here, and
-        // FixedUpdate keeps applying their last values.
+        // Input is read only while unpaused and alive; otherwise the player stands still.
         if (!gc.paused && !dead)
         {
             velX = Input.GetAxisRaw("Horizontal");
@@ -140,6 +139,11 @@ public class Player : MonoBehaviour
                 rainbowShot.transform.rotation = Quaternion.FromToRotation(rainbowShot.transform.right, new Vector3(cursorDirection.x, cursorDirection.y, 0));               
             }
         }       
+        else
+        {
+            velX = 0;
+            velY = 0;
+        }
     }
 
     void FixedUpdate()

@@ -56,8 +56,9 @@ public class SmallApple : MonoBehaviour
         }
         // A rainbow kill ignores colour and gives points but no grenade charge, so the blast can't
         // recharge itself.
-        if (collision.gameObject.tag == "Rainbow")
+        if (collision.gameObject.tag == "Rainbow" && dead == false)
         {
+            coll.enabled = false;
             dead = true;
             pointsBar.UpdatePoints(points, 0);
             movement.enabled = false;

@@ -38,6 +38,9 @@ public class GameTests
         Assert.Equal<Vector3>(new Vector3(5, 5, 0), Program.player.GetComponent<Rigidbody2D>().velocity);
         Assert.True(animator.GetFloat("Horizontal") == 1 && animator.GetFloat("Vertical") == 1 && animator.GetBool("is_walking"));
         Assert.Contains("walking=False", Do("axis Horizontal 0", "axis Vertical 0", "wait 0.02"));
+        Do("axis Horizontal 1", "wait 0.02");
+        Program.controller.paused = true;
+        Assert.Contains("player=(0.60, 0.50", Do("wait 0.1"));
     }
 
     [Fact]
