@@ -95,24 +95,19 @@ public class Player : MonoBehaviour
 
                 // The pool is keyed by prefab name, so it must hold objects registered under
                 // shot.name.
-                GameObject shotToDestroy = ObjectPoolingManager.Instance.GetObject(shot.name);
+                GameObject newShot = ObjectPoolingManager.Instance.GetObject(shot.name);
 
-                shotToDestroy.transform.position = tr.position + cursorDirection.normalized * distance;
-                Quaternion temp = Quaternion.identity;
+                newShot.transform.position = tr.position + cursorDirection.normalized * distance;
                 // A pooled shot keeps its old rotation, and FromToRotation below measures from the
                 // current right axis, so it is reset first.
-                temp.eulerAngles = new Vector3(0, 0, 0);
-                shotToDestroy.transform.rotation = temp;
-
-                Quaternion newrot = Quaternion.identity;
-                newrot.eulerAngles = cursorDirection;
+                newShot.transform.rotation = Quaternion.identity;
 
                 // Turns the shot so its local +x points at the cursor in the XY plane.
-                shotToDestroy.transform.rotation = Quaternion.FromToRotation(shotToDestroy.transform.right, new Vector3(cursorDirection.x, cursorDirection.y, 0));
+                newShot.transform.rotation = Quaternion.FromToRotation(newShot.transform.right, new Vector3(cursorDirection.x, cursorDirection.y, 0));
 
-                shotToDestroy.GetComponent<Rigidbody2D>().velocity = cursorDirection.normalized * shotSpeed;
+                newShot.GetComponent<Rigidbody2D>().velocity = cursorDirection.normalized * shotSpeed;
                 // Also plays that colour's firing sound.
-                shotToDestroy.GetComponent<Shot>().SetColor(currentColor);
+                newShot.GetComponent<Shot>().SetColor(currentColor);
             }
 
             // The blast is consumed before spawning and gets no velocity. It stays where placed
@@ -127,14 +122,10 @@ public class Player : MonoBehaviour
 
                 GameObject rainbowShot = ObjectPoolingManager.Instance.GetObject(rainbow.name);
 
-                Quaternion newrot = Quaternion.identity;
-                newrot.eulerAngles = new Vector3(0, 0, 0);
                 // Same reset as for shots, for the same reason.
-                rainbowShot.transform.rotation = newrot;
+                rainbowShot.transform.rotation = Quaternion.identity;
 
                 rainbowShot.transform.position = tr.position + cursorDirection.normalized * distance_rainbow;
-                Quaternion newrot2 = Quaternion.identity;
-                newrot2.eulerAngles = cursorDirection;
 
                 rainbowShot.transform.rotation = Quaternion.FromToRotation(rainbowShot.transform.right, new Vector3(cursorDirection.x, cursorDirection.y, 0));               
             }

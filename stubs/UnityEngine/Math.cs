@@ -43,7 +43,6 @@ namespace UnityEngine
         float angle;
 
         public static Quaternion identity => new Quaternion();
-        public Vector3 eulerAngles { get => new Vector3(0, 0, angle); set => angle = value.z; }
 
         public static Quaternion FromToRotation(Vector3 from, Vector3 to) =>
             new Quaternion { angle = (MathF.Atan2(to.y, to.x) - MathF.Atan2(from.y, from.x)) * 180 / MathF.PI };
