@@ -9,11 +9,11 @@ public class Shot : MonoBehaviour
     public Vector3 shot_color;
     public float timeToLive = 10f;
     public float shoSpeed = 5f;
-    private SpriteRenderer Sr;
+    private SpriteRenderer sr;
 
     void Awake()
     {
-        Sr = GetComponent<SpriteRenderer>();
+        sr = GetComponent<SpriteRenderer>();
         source = GetComponent<AudioSource>();
     }
 
@@ -29,12 +29,11 @@ public class Shot : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    public void SetColor(Vector3 kolor)
+    public void SetColor(Vector3 color)
     {
-        shot_color = kolor;
+        shot_color = color;
         // Alpha is always 1 whatever the colour.
-        Color colorToFill = new Color(shot_color.x, shot_color.y, shot_color.z, 1);
-        Sr.color = colorToFill;
+        sr.color = new Color(shot_color.x, shot_color.y, shot_color.z, 1);
 
         // The order of the shots clips must match these colours, so at least seven are needed. Any
         // other colour plays nothing.
