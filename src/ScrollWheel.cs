@@ -19,7 +19,7 @@ public class ScrollWheel : MonoBehaviour
     {
         // One fixed step per scroll notch whatever the wheel amount, clamped relative to the
         // camera. For example, with camera y at 2 and bounds ±5, y stays within [-3, 7].
-        if (!gc.paused && !player.GetComponent<Player>().dead)
+        if (!gc.paused && !player.dead)
         {
             float val = Input.GetAxis("Mouse ScrollWheel");
             if (val > 0f)
