@@ -12,7 +12,7 @@ public class ObjectPoolingManager
 
 	private ObjectPoolingManager()
 	{
-		this.objectPools = new System.Collections.Generic.Dictionary<string, ObjectPool>();
+		this.objectPools = new Dictionary<string, ObjectPool>();
 	}
 
 	public static ObjectPoolingManager Instance
