@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each job through the example's scene, then the rules that the jobs rest on.</summary>
+/// <summary>Each part of the game through the example's scene, then the rules that they rest on.</summary>
 public class GameTests
 {
     /// <summary>Loads the scene as a new process would, with no pools and no music yet, and runs one frame.</summary>
